@@ -30,13 +30,11 @@ using System.Windows.Threading;
 using System.Windows.Interop;
 using System.Runtime.InteropServices;
 
-using FreeMP3Merger.Extensions;
 using FreeMP3Merger.Properties;
 using System.Reflection;
 
 
 using System.Windows.Resources;
-using Microsoft.Shell;
 
 namespace FreeMP3Merger
 {
