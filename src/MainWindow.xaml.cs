@@ -578,7 +578,6 @@ namespace FreeMP3Merger
             // InvalidOperationException. The array is sized for every file, and unused slots stay
             // null and are skipped.
             mediaControl[] RemoveList = new mediaControl[this.ListOFMedia.Count];
-            bool refreshFilesPanel = false;
             string ParentGroup = "";
             foreach (GroupControl group in ListOfGroups)
             {
@@ -605,13 +604,12 @@ namespace FreeMP3Merger
                     if (RemoveList[i] != null)
                     {
                         this.ListOFMedia.Remove(RemoveList[i]);
-                        refreshFilesPanel = true;
                     }
                 }
             
 
-            if (refreshFilesPanel)
-                CollectionGroup_MouseLeftButtonDown(null, null);
+            // Called even when nothing was removed, so the NewSelected flag set above is cleared.
+            CollectionGroup_MouseLeftButtonDown(null, null);
 
         }
 
@@ -715,25 +713,28 @@ namespace FreeMP3Merger
 
         private void MoveUp_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-
+            UpDownMedia(-1);
         }
 
         private void MoveDown_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-
+            UpDownMedia(1);
         }
 
-        private void UpDownMedia() {
-            mediaControl MediaToUpDown = new mediaControl();
-            string parentGroup = "";
+        /// <summary>
+        /// Swaps the first checked file of the group on screen with the next file of that group
+        /// in ListOFMedia, before it (step -1) or after it (step 1), then shows the new order.
+        /// </summary>
+        private void UpDownMedia(int step) {
+            mediaControl MediaToUpDown = null;
+            string parentGroup = GetSelectedGroup();
             int index = 0;
-            int i = 1;
+            int i = 0;
             //determine index of selected key
             foreach (mediaControl media in ListOFMedia)
             {
-                if (media.Parameters.IsSelected)
+                if (media.Parameters.IsSelected && media.Parameters.ParentGroup == parentGroup)
                 {
-                    parentGroup = media.Parameters.ParentGroup;
                     index = i;
                     MediaToUpDown = media;
                     break;
@@ -741,16 +742,16 @@ namespace FreeMP3Merger
                 i++;
             }
 
-            for (int j = index - 1; j >= 0; j--)
+            for (int j = index + step; MediaToUpDown != null && j >= 0 && j < ListOFMedia.Count; j += step)
             {
                 if (ListOFMedia[j].Parameters.ParentGroup == parentGroup)
                 {
-                    ListOFMedia.Insert(j, MediaToUpDown);//insert a item to before selected item
-                    ListOFMedia.RemoveAt(index + 1);
-                    
+                    ListOFMedia[index] = ListOFMedia[j];
+                    ListOFMedia[j] = MediaToUpDown;//swap with the group's neighbour in that direction
+                    break;
                 }
             }
-        
+            fillFilesPanel(parentGroup);
         }
 
         private void WebLink_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
