@@ -59,6 +59,7 @@ namespace FreeMP3Merger.Tests
             Assert.Equal("onetwo", BasicFileOperations.readFromFile(file));
             Assert.Throws<FileNotFoundException>(() => BasicFileOperations.readFromFile(folder + "\\missing.txt"));
             Assert.ThrowsAny<Exception>(() => BasicFileOperations.DeleteAllFilesandFolders(folder + "\\missing", true, true));
+            Assert.Equal(new List<int> { 1, 4 }, "x--y--z".IndexOfAll("--"));
         }
     }
 }

@@ -141,8 +141,9 @@ namespace VALVITIA.BasicFileOperations
         public static List<int> IndexOfAll(this string str, string value)
         {
             // Each match is cut out and the four-character marker "-++-" is put in its place, so
-            // the next IndexOf finds a later match. nCount takes 4 - 1 off the index for each
-            // marker. For "a,b,c" and "," the result is [1, 3].
+            // the next IndexOf finds a later match. Each marker moves the rest of the text by
+            // 4 - value.Length, which nCount takes off the index. For "a,b,c" and "," the result
+            // is [1, 3]; for "x--y--z" and "--" it is [1, 4].
             List<int> lstIndexes = new List<int>();
             int nCount = 0;
             while (true)
@@ -152,8 +153,8 @@ namespace VALVITIA.BasicFileOperations
                     int nIndex = str.IndexOf(value) - nCount;
                     lstIndexes.Add(nIndex);
                     str = str.Remove(str.IndexOf(value), value.Length);
-                    str = str.Insert(nIndex, "-++-");
-                    nCount += 4 - 1;
+                    str = str.Insert(nIndex + nCount, "-++-");
+                    nCount += 4 - value.Length;
                 }
                 else
                     break;
