@@ -117,6 +117,8 @@ namespace FreeMP3Merger
                 proc.Start();
                 // Waits at most 200 ms, so the frame file may not exist yet when this returns.
                 proc.WaitForExit(200);
+                // Releases the handle only; ffmpeg goes on if it is still running.
+                proc.Dispose();
             }
         }
 
@@ -170,10 +172,11 @@ namespace FreeMP3Merger
             FileInfo FS = new FileInfo(File);
             // Converts bytes to megabytes of 1024 * 1024.
             float FileLength = (float)FS.Length / (1024 * 1024);
-            // Texts longer than five characters keep only their first three, so 3.456789 gives
-            // "3.4 Mb" and 123.4567 gives "123 Mb".
+            // Texts longer than five characters keep their first three, or the whole number part
+            // when it is longer, so 3.456789 gives "3.4 Mb", 123.4567 gives "123 Mb" and
+            // 1234.567 gives "1234 Mb".
             if (FileLength.ToString().Length > 5)
-                SingleFile.Size = FileLength.ToString().Substring(0, 3) + " Mb";
+                SingleFile.Size = FileLength.ToString().Substring(0, Math.Max(3, ((int)FileLength).ToString().Length)) + " Mb";
             else
                 SingleFile.Size = FileLength.ToString() + " Mb";
             return SingleFile;

@@ -361,8 +361,9 @@ namespace FreeMP3Merger
 
             if (Cffmpeg.CheckExeFileExistance(this.DefaultFFMPEGpath))
             {
-                // Precondition: no merge is running, since RunWorkerAsync throws
+                // A click while a merge runs is ignored, since RunWorkerAsync throws
                 // InvalidOperationException while the worker is busy.
+                if (backgroundWorker.IsBusy) return;
                 if (Directory.Exists(DestinationFolder))
                     backgroundWorker.RunWorkerAsync();
                 else 
@@ -435,6 +436,9 @@ namespace FreeMP3Merger
                     while (!proc.HasExited)
                     {
                     }
+                    // A converter error is kept in Result, so Completed does not show success.
+                    if (proc.ExitCode != 0) e.Result = proc.ExitCode;
+                    proc.Dispose();
                 }
             }
         }
@@ -446,8 +450,9 @@ namespace FreeMP3Merger
         /// </summary>
         public void backgroundWorker_Completed(object sender, RunWorkerCompletedEventArgs e)
         {
-            /** show process complete icon **/
-            dispatcherProcessCompletion(System.Windows.Visibility.Visible);
+            /** show process complete icon, only when no merge failed **/
+            if (e.Error == null && e.Result == null)
+                dispatcherProcessCompletion(System.Windows.Visibility.Visible);
             dispatcherProcessGif(System.Windows.Visibility.Hidden);
         }
 

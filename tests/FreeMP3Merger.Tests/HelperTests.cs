@@ -57,9 +57,14 @@ namespace FreeMP3Merger.Tests
             BasicFileOperations.writeToFile(file, "one", false);
             BasicFileOperations.writeToFile(file, "two", true);
             Assert.Equal("onetwo", BasicFileOperations.readFromFile(file));
+            using (new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+                Assert.Equal("onetwo", BasicFileOperations.readFromFile(file));
+            Assert.ThrowsAny<Exception>(() => BasicFileOperations.writeToFile(folder + "\\new", "lost", false));
             Assert.Throws<FileNotFoundException>(() => BasicFileOperations.readFromFile(folder + "\\missing.txt"));
             Assert.ThrowsAny<Exception>(() => BasicFileOperations.DeleteAllFilesandFolders(folder + "\\missing", true, true));
             Assert.Equal(new List<int> { 1, 4 }, "x--y--z".IndexOfAll("--"));
+            Assert.Equal(new List<int> { 1, 3 }, "a-b-c".IndexOfAll("-"));
+            Assert.Empty("abc".IndexOfAll(""));
         }
     }
 }

@@ -142,19 +142,23 @@ namespace VALVITIA.BasicFileOperations
         {
             // Each match is cut out and the four-character marker "-++-" is put in its place, so
             // the next IndexOf finds a later match. Each marker moves the rest of the text by
-            // 4 - value.Length, which nCount takes off the index. For "a,b,c" and "," the result
-            // is [1, 3]; for "x--y--z" and "--" it is [1, 4].
+            // 4 - value.Length, which nCount takes off the index. The search goes on from nFrom,
+            // just past the last marker, so a value such as "-" is not found in the marker. For
+            // "a,b,c" and "," the result is [1, 3]; for "x--y--z" and "--" it is [1, 4]; an empty
+            // value gives no index.
             List<int> lstIndexes = new List<int>();
             int nCount = 0;
+            int nFrom = 0;
             while (true)
             {
-                if (str.Contains(value))
+                if (value != "" && str.IndexOf(value, nFrom, StringComparison.Ordinal) != -1)
                 {
-                    int nIndex = str.IndexOf(value) - nCount;
+                    int nIndex = str.IndexOf(value, nFrom, StringComparison.Ordinal) - nCount;
                     lstIndexes.Add(nIndex);
-                    str = str.Remove(str.IndexOf(value), value.Length);
+                    str = str.Remove(nIndex + nCount, value.Length);
                     str = str.Insert(nIndex + nCount, "-++-");
                     nCount += 4 - value.Length;
+                    nFrom = nIndex + nCount + value.Length;
                 }
                 else
                     break;
@@ -172,8 +176,8 @@ namespace VALVITIA.BasicFileOperations
         /// <param name="append">Append or Overwrite</param>
         public static void writeToFile(string path, string data, bool append)
         {
-            // Every exception is swallowed, so the caller cannot tell whether the data was
-            // written.
+            // Every exception reaches the caller, so a failed write is never taken for a written
+            // one.
             try
             {
                 // The file is created first because FileMode.Truncate throws on a missing file.
@@ -194,7 +198,7 @@ namespace VALVITIA.BasicFileOperations
                 sw.Close();
                 fStream.Close();
             }
-            catch { }
+            catch { throw; }
         }//Method Ends
 
 
@@ -226,9 +230,9 @@ namespace VALVITIA.BasicFileOperations
 
             try
             {
-                // The file is opened with read and write access, so a read-only file makes this
-                // throw. Every exception reaches the caller.
-                FileStream fStream = new FileStream(path, FileMode.Open, FileAccess.ReadWrite);
+                // The file is opened for reading only, so a read-only file, or one that is open
+                // elsewhere for reading, is still read. Every exception reaches the caller.
+                FileStream fStream = new FileStream(path, FileMode.Open, FileAccess.Read);
                 StreamReader sr = new StreamReader(fStream);
                 strRetString = sr.ReadToEnd();
                 sr.Close();
