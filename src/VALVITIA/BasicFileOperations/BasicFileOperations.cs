@@ -151,14 +151,15 @@ namespace VALVITIA.BasicFileOperations
             int nFrom = 0;
             while (true)
             {
-                if (value != "" && str.IndexOf(value, nFrom, StringComparison.Ordinal) != -1)
+                int nFound = value == "" ? -1 : str.IndexOf(value, nFrom, StringComparison.Ordinal);
+                if (nFound != -1)
                 {
-                    int nIndex = str.IndexOf(value, nFrom, StringComparison.Ordinal) - nCount;
+                    int nIndex = nFound - nCount;
                     lstIndexes.Add(nIndex);
-                    str = str.Remove(nIndex + nCount, value.Length);
-                    str = str.Insert(nIndex + nCount, "-++-");
+                    str = str.Remove(nFound, value.Length);
+                    str = str.Insert(nFound, "-++-");
                     nCount += 4 - value.Length;
-                    nFrom = nIndex + nCount + value.Length;
+                    nFrom = nFound + 4;
                 }
                 else
                     break;
