@@ -17,11 +17,11 @@ namespace FreeMP3Merger
         {
             // Only the output path is quoted here, so the input path must arrive quoted if it may
             // contain spaces.
-            string qp31 = String.Format(@"-ss {0} -i {1} -f image2 -vframes 1 -y {2}", seconds, path, "\"" + saveThumbnailTo + "\"");
+            string arguments = String.Format(@"-ss {0} -i {1} -f image2 -vframes 1 -y {2}", seconds, path, "\"" + saveThumbnailTo + "\"");
 
             ProcessStartInfo cmdProcessInfo = new ProcessStartInfo();
             cmdProcessInfo.FileName = FFMPEGpath;
-            cmdProcessInfo.Arguments = qp31;
+            cmdProcessInfo.Arguments = arguments;
             cmdProcessInfo.CreateNoWindow = true;
             cmdProcessInfo.UseShellExecute = false;
             
@@ -141,7 +141,7 @@ namespace FreeMP3Merger
         {
             long iRetValue = 0;
             int iHour, iMinutes;
-            int iMilliSec = 0;
+            int iSeconds = 0;
 
             // Expects "hh:mm:ss.ff". The part after the dot is dropped and the result is in tenths
             // of a second, so "00:20:34.50" gives 12340. Fewer than three parts throws.
@@ -151,8 +151,8 @@ namespace FreeMP3Merger
             iMinutes = Convert.ToInt32(tokens[1]);
 
             string[] tk = tokens[2].Split('.');
-            iMilliSec = Convert.ToInt32(tk[0]);
-            TimeSpan tS = new TimeSpan(iHour, iMinutes, iMilliSec);
+            iSeconds = Convert.ToInt32(tk[0]);
+            TimeSpan tS = new TimeSpan(iHour, iMinutes, iSeconds);
             iRetValue = (long)tS.TotalMilliseconds / 100L;
 
             return iRetValue;

@@ -276,9 +276,9 @@ namespace FreeMP3Merger
             if 
                 (GroupPanel.Children.Count > 0)
                 GroupPanel.Children.RemoveRange(0, GroupPanel.Children.Count);
-                foreach (GroupControl file in ListOfGroups)
+                foreach (GroupControl group in ListOfGroups)
                 {
-                    GroupPanel.Children.Add(file);
+                    GroupPanel.Children.Add(group);
                 }
         }
 
