@@ -208,8 +208,7 @@ namespace FreeMP3Merger
                 media.HorizontalAlignment = HorizontalAlignment.Stretch;
                 media.VerticalAlignment = VerticalAlignment.Top;
 
-                Classes.mediaParams mp = new Classes.mediaParams();
-                mp = Cffmpeg.GetDurataionAndSize(file, DefaultFFMPEGpath);
+                Classes.mediaParams mp = Cffmpeg.GetDurataionAndSize(file, DefaultFFMPEGpath);
                 mp.FileName = file;
                 string ParentGroup = this.GetSelectedGroup();
                 if (ParentGroup == "")
@@ -296,9 +295,7 @@ namespace FreeMP3Merger
             openfile.Filter = "Audio files|*.mp3;|All files (*.*)|*.*";
             if (openfile.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                string[] filesStr = new string[openfile.FileNames.Length];
-                filesStr = openfile.FileNames;
-                foreach (string file in filesStr)
+                foreach (string file in openfile.FileNames)
                 {
                     //if a directury containes in selected obj s
                     if (Directory.Exists(file))
@@ -309,7 +306,7 @@ namespace FreeMP3Merger
                     }
                     else if (System.IO.File.Exists(file))
                     {
-                        files.Add(file.ToString());
+                        files.Add(file);
                     }
                 }
                 MakeFilesAsMediaControl(files);
