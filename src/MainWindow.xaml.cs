@@ -1,40 +1,22 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
-using System.Windows.Shapes;
 using System.IO;
-using System.Media;
 
 using System.ComponentModel;
 using System.Threading;
-
 
 using VALVITIA.BasicFileOperations;
 using FreeMP3Merger.Controls;
 
 using System.Diagnostics;
 
-using System.Windows.Media.Animation;
-
-
-
-
-
-using Microsoft.Win32;
 using System.Windows.Threading;
-using System.Windows.Interop;
-using System.Runtime.InteropServices;
 
 using FreeMP3Merger.Properties;
-using System.Reflection;
-
-
-using System.Windows.Resources;
 
 namespace FreeMP3Merger
 {
